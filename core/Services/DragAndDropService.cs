@@ -1,0 +1,4 @@
+namespace Vector.HardwareConfigurator.ConfigurationInterface.Services;
+
+/// <summary>Moves elements between the views.</summary>
+public class DragAndDropService;

@@ -1,0 +1,14 @@
+using System.Windows;
+
+namespace Vector.HardwareConfigurator.ConfigurationInterface.View;
+
+/// <summary>
+/// The migration wizard's window, showing a MigrationWizardViewModel.
+/// </summary>
+public partial class MigrationWizardWindow : Window
+{
+    public MigrationWizardWindow()
+    {
+        InitializeComponent();
+    }
+}

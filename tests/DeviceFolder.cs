@@ -1,0 +1,42 @@
+using DeviceAccess;
+using XlDeviceAccess.Shared;
+using XlDeviceAccess.Shared.DeviceCommands;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Vector.HardwareConfigurator.Tests;
+
+/// <summary>A folder of simulated devices, and the working folder (holding the public folder) while a test runs.</summary>
+public sealed class DeviceFolder : IDisposable
+{
+    private readonly string mPreviousFolder = Directory.GetCurrentDirectory();
+    private readonly string mFolder = Directory.CreateTempSubdirectory().FullName;
+
+    public DeviceFolder(params (string HwName, int HwIndex, int SerialNumber)[] devices)
+    {
+        Environment.SetEnvironmentVariable("XL_DEVICES", mFolder);
+        Directory.SetCurrentDirectory(mFolder);
+        foreach (var (hwName, hwIndex, serialNumber) in devices)
+        {
+            File.WriteAllText($"{hwName}_{hwIndex}.device", $"<Device HwName='{hwName}' HwIndex='{hwIndex}' SerialNumber='{serialNumber}' ArticleNumber='7125' HwRevision='1' DriverVersion='1.0'/>");
+        }
+    }
+
+    /// <summary>The driver service as the program builds it for a local device.</summary>
+    public static IXlApiService Connect(string hwName, int hwIndex)
+    {
+        var pluginApiService = new PluginAPIService();
+        var localDeviceBackend = new LocalDeviceBackend(new LocalDeviceCommandHandler(), pluginApiService);
+        return new PrototypeXlApiService(new DeviceBackendManager(localDeviceBackend), pluginApiService)
+        {
+            DevIndex = hwIndex,
+            HwType = new XL_HWTYPE(pluginApiService.GetHWType(hwName).HWType)
+        };
+    }
+
+    public void Dispose()
+    {
+        Directory.SetCurrentDirectory(mPreviousFolder);
+        Directory.Delete(mFolder, true);
+    }
+}
