@@ -1,4 +1,5 @@
 using DeviceAccess;
+using Vector.HardwareConfigurator.Model.AbstractDataModel;
 using XlDeviceAccess.Shared;
 using XlDeviceAccess.Shared.DeviceCommands;
 
@@ -6,7 +7,7 @@ using XlDeviceAccess.Shared.DeviceCommands;
 
 namespace Vector.HardwareConfigurator.Tests;
 
-/// <summary>A folder of simulated devices, and the working folder (holding the public folder) while a test runs.</summary>
+/// <summary>A folder of simulated devices, and the working folder while a test runs.</summary>
 public sealed class DeviceFolder : IDisposable
 {
     private readonly string mPreviousFolder = Directory.GetCurrentDirectory();
@@ -33,6 +34,14 @@ public sealed class DeviceFolder : IDisposable
             HwType = new XL_HWTYPE(pluginApiService.GetHWType(hwName).HWType)
         };
     }
+
+    public static PersistencyService Persistency(IXlApiService xlApiService) => new(new TransformerService(), xlApiService, new PluginAPIService());
+
+    public static HardwareConfiguration Configuration(string hwName, params string[] ports) => new()
+    {
+        Version = "1.0.0.0",
+        VectorInterfaceConfigurations = [new() { HwName = hwName, SerialNumber = 1001, Ports = ports.Select(port => new Port { Name = port, Segment = "Seg1" }).ToList() }]
+    };
 
     public void Dispose()
     {

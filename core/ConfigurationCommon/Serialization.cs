@@ -30,19 +30,12 @@ public static class Serialization
 
     public static HardwareConfiguration Deserialize(Stream stream) => (HardwareConfiguration)sSerializer.Deserialize(stream);
 
-    public static void Validate(string path)
-    {
-        using var stream = File.OpenRead(path);
-        Validate(stream);
-    }
+    public static void Validate(string path) => Validate(File.OpenRead(path));
 
     public static void Validate(Stream stream)
     {
-        var settings = new XmlReaderSettings { ValidationType = ValidationType.Schema };
-        using (var schema = Assembly.GetExecutingAssembly().GetManifestResourceStream("HardwareConfiguration.xsd"))
-        {
-            settings.Schemas.Add(null, XmlReader.Create(schema));
-        }
+        var settings = new XmlReaderSettings { ValidationType = ValidationType.Schema, CloseInput = true };
+        settings.Schemas.Add(null, XmlReader.Create(Assembly.GetExecutingAssembly().GetManifestResourceStream("HardwareConfiguration.xsd")));
 
         using var reader = XmlReader.Create(stream, settings);
         while (reader.Read())

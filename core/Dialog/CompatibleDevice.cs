@@ -4,6 +4,4 @@ namespace Vector.HardwareConfigurator.ConfigurationInterface.Dialog;
 public record CompatibleDevice(XL_DEVICE Device, bool IsV3Mode)
 {
     public int SerialNumber => Device.SerialNumber;
-
-    public override string ToString() => $"{Device.HwType} {Device.DevIndex + 1} ({SerialNumber})";
 }

@@ -3,15 +3,8 @@ using System.Xml.Linq;
 namespace Vector.HardwareConfigurator.Migration;
 
 /// <summary>Turns the devices of a vaset file (the old format) into configurations.</summary>
-public class MigrationService
+public class MigrationService(PluginAPIService pluginApiService)
 {
-    private readonly PluginAPIService mPluginApiService;
-
-    public MigrationService(PluginAPIService pluginApiService)
-    {
-        mPluginApiService = pluginApiService;
-    }
-
     /// <param name="sourcePath">the file named in the messages.</param>
     public List<MigratedDevice> Migrate(string vasetPath, string sourcePath, bool validate)
     {
@@ -22,14 +15,14 @@ public class MigrationService
         foreach (var device in vaset.Elements("device"))
         {
             var hwName = (string)device.Attribute("hwName");
-            if (mPluginApiService.GetHWType(hwName) == null) throw new InvalidDataException($"{sourcePath}: the hardware {hwName} is unknown.");
+            if (pluginApiService.GetHWType(hwName) == null) throw new InvalidDataException($"{sourcePath}: the hardware {hwName} is unknown.");
 
             var configuration = new HardwareConfiguration
             {
                 Version = Serialization.AppVersion.ToString(),
                 VectorInterfaceConfigurations =
                 [
-                    new VectorInterfaceConfiguration
+                    new()
                     {
                         HwName = hwName,
                         SerialNumber = (int)device.Attribute("serialNumber"),

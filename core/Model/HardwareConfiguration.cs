@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace Vector.HardwareConfigurator.Model;
 
 /// <summary>A configuration file: the configurations of its interface devices.</summary>

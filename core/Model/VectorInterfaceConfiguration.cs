@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace Vector.HardwareConfigurator.Model;
 
 /// <summary>The configuration of one interface device.</summary>

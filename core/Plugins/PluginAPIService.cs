@@ -5,7 +5,6 @@ public class PluginAPIService
 {
     public static readonly IReadOnlyList<HardwareType> HardwareTypes =
     [
-        new("VN5610", 1, [new HWVariant(1, Ports(2))]),
         new("VN5640", 2, [new HWVariant(1, Ports(16))]),
         new("VN5650", 3, [new HWVariant(1, Ports(6)), new HWVariant(2, Ports(8))]),
     ];

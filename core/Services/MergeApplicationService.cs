@@ -12,9 +12,7 @@ public class MergeApplicationService
         foreach (var application in tool.Elements("application"))
         {
             foreach (var port in ports.Where(port => port.Name == (string)application.Attribute("port")))
-            {
                 port.Application = (string)application.Attribute("name");
-            }
         }
     }
 }

@@ -1,31 +1,19 @@
 namespace Vector.HardwareConfigurator.ConfigurationInterface.Services;
 
-/// <summary>
-/// Reads and writes the configuration of the current device, and keeps its backups in the
-/// public folder as "&lt;HwName&gt;_&lt;SerialNumber&gt;_&lt;yyyyMMdd_HHmmss&gt;.xml".
-/// </summary>
-public class PersistencyService
+/// <summary>Reads and writes the current device's configuration, and keeps its backups in the public folder.</summary>
+public class PersistencyService(TransformerService transformerService, IXlApiService xlApiService, PluginAPIService pluginApiService)
 {
-    private readonly TransformerService mTransformerService;
-    private readonly IXlApiService mXlApiService;
-
-    public PersistencyService(TransformerService transformerService, IXlApiService xlApiService, PluginAPIService pluginApiService)
-    {
-        mTransformerService = transformerService;
-        mXlApiService = xlApiService;
-    }
-
     public static string PublicFolder => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments), "HardwareConfigurator");
 
-    public void WriteHardwareConfiguration(HardwareConfiguration configuration) => mXlApiService.WriteConfiguration(mTransformerService.ToDevice(configuration));
+    public void WriteHardwareConfiguration(HardwareConfiguration configuration) => xlApiService.WriteConfiguration(transformerService.ToDevice(configuration));
 
     /// <returns>The device's configuration; one without ports when the device holds none.</returns>
     public HardwareConfiguration ReadHardwareConfiguration()
     {
-        var data = mXlApiService.ReadConfiguration();
-        if (data != null) return mTransformerService.FromDevice(data);
+        var data = xlApiService.ReadConfiguration();
+        if (data != null) return transformerService.FromDevice(data);
 
-        var device = new VectorInterfaceConfiguration { HwName = mXlApiService.HwType.ToString(), SerialNumber = mXlApiService.GetSerialNumber(), ArticleNumber = mXlApiService.GetArticleNumber() };
+        var device = new VectorInterfaceConfiguration { HwName = xlApiService.HwType.ToString(), SerialNumber = xlApiService.GetSerialNumber(), ArticleNumber = xlApiService.GetArticleNumber() };
         return new HardwareConfiguration { Version = Serialization.AppVersion.ToString(), VectorInterfaceConfigurations = [device] };
     }
 
@@ -46,7 +34,7 @@ public class PersistencyService
     {
         if (!Directory.Exists(PublicFolder)) return [];
 
-        return Directory.GetFiles(PublicFolder, $"{mXlApiService.HwType}_{mXlApiService.GetSerialNumber()}_*{extension}")
+        return Directory.GetFiles(PublicFolder, $"{xlApiService.HwType}_{xlApiService.GetSerialNumber()}_*{extension}")
             .OrderByDescending(path => File.GetLastWriteTimeUtc(path));
     }
 }

@@ -2,10 +2,7 @@ using System.IO.Pipes;
 
 namespace Vector.HardwareConfigurator.Tool;
 
-/// <summary>
-/// Serves the driver calls to another tool on the named pipe <see cref="PipeName"/>: each
-/// request is one line naming a call, answered by one line with its result or "ERROR &lt;message&gt;".
-/// </summary>
+/// <summary>Serves driver calls to another tool on a named pipe: a request a line, an answer a line.</summary>
 public static class ToolCouplingServer
 {
     public const string PipeName = "HardwareConfiguratorToolCoupling";

@@ -3,62 +3,30 @@ using System.Net.Sockets;
 
 namespace Vector.HardwareConfigurator.ConfigurationInterface.Utils;
 
-/// <summary>
-/// The options of the command line. It never throws: an option whose value is missing or bad
-/// counts as absent.
-/// </summary>
+/// <summary>The command line's options; one whose value is missing or bad counts as absent.</summary>
 public class CommandLine
 {
+    private readonly Dictionary<string, string[]> mOptions = [];
+
     public CommandLine(string[] args)
     {
         for (var i = 0; i < args.Length; i++)
         {
-            // The n-th value after the option, or null when it is missing.
-            string Value(int n = 1) => i + n < args.Length && !args[i + n].StartsWith("--") ? args[i + n] : null;
-
-            switch (args[i])
-            {
-                case "--server": ShouldStartBackendServer = true; break;
-                case "--flash": FlashFile = Value(); break;
-                case "--migrate":
-                    if (Value(2) != null)
-                    {
-                        VasetFile = Value();
-                        MigrationTargetPath = Value(2);
-                    }
-                    break;
-                case "--migrationWizard": VectorToolXml = Value(); break;
-                case "--backup": ShouldBackup = true; break;
-                case "--restore": ShouldRestore = true; break;
-                case "--deviceConfigFilePath": OpenDeviceByFilePath = Value(); break;
-                case "--caller": Caller = Value(); break;
-                case "--hwName": HwName = Value(); break;
-                case "--hwIndex": HwIndex = int.TryParse(Value(), out var hwIndex) ? hwIndex : 0; break;
-                case "--usbRemote":
-                    if (int.TryParse(Value(2), out var usbHwIndex) && Value() != null)
-                    {
-                        USBHwType = Value();
-                        USBHwIndex = usbHwIndex;
-                    }
-                    break;
-                case "--ipv4Remote":
-                    Ipv4Address = IPAddress.TryParse(Value() ?? "", out var address) && address.AddressFamily == AddressFamily.InterNetwork ? address : null;
-                    break;
-            }
+            if (args[i].StartsWith("--")) mOptions[args[i]] = args.Skip(i + 1).TakeWhile(value => !value.StartsWith("--")).ToArray();
         }
     }
 
-    public bool ShouldStartBackendServer { get; }
+    public bool ShouldStartBackendServer => mOptions.ContainsKey("--server");
 
     public bool ShouldFlash => FlashFile != null;
 
-    public bool ShouldDoMigration => VasetFile != null;
+    public bool ShouldDoMigration => MigrationTargetPath != null;
 
     public bool ShouldDoMigrationWizard => VectorToolXml != null;
 
-    public bool ShouldBackup { get; }
+    public bool ShouldBackup => mOptions.ContainsKey("--backup");
 
-    public bool ShouldRestore { get; }
+    public bool ShouldRestore => mOptions.ContainsKey("--restore");
 
     public bool ShouldOpenDeviceByFile => OpenDeviceByFilePath != null;
 
@@ -70,25 +38,27 @@ public class CommandLine
 
     public bool HasObjectIdentifier => !string.IsNullOrEmpty(HwName);
 
-    public string FlashFile { get; }
+    public string FlashFile => Value("--flash");
 
-    public string VasetFile { get; }
+    public string VasetFile => ShouldDoMigration ? Value("--migrate") : null;
 
-    public string MigrationTargetPath { get; }
+    public string MigrationTargetPath => Value("--migrate", 1);
 
-    public string VectorToolXml { get; }
+    public string VectorToolXml => Value("--migrationWizard");
 
-    public string OpenDeviceByFilePath { get; }
+    public string OpenDeviceByFilePath => Value("--deviceConfigFilePath");
 
-    public string Caller { get; }
+    public string Caller => Value("--caller");
 
-    public string HwName { get; }
+    public string HwName => Value("--hwName");
 
-    public int HwIndex { get; }
+    public int HwIndex => int.TryParse(Value("--hwIndex"), out var hwIndex) ? hwIndex : 0;
 
-    public string USBHwType { get; }
+    public string USBHwType => int.TryParse(Value("--usbRemote", 1), out _) ? Value("--usbRemote") : null;
 
-    public int USBHwIndex { get; }
+    public int USBHwIndex => int.TryParse(Value("--usbRemote", 1), out var usbHwIndex) ? usbHwIndex : 0;
 
-    public IPAddress Ipv4Address { get; }
+    public IPAddress Ipv4Address => IPAddress.TryParse(Value("--ipv4Remote"), out var address) && address.AddressFamily == AddressFamily.InterNetwork ? address : null;
+
+    private string Value(string option, int position = 0) => mOptions.TryGetValue(option, out var values) && values.Length > position ? values[position] : null;
 }

@@ -1,34 +1,21 @@
 namespace Vector.HardwareConfigurator.ConfigurationInterface.Utils;
 
 /// <summary>Checks that a configuration fits the connected device: its type, and the ports of its variant.</summary>
-public class ConfigurationVersusVariantValidator
+public class ConfigurationVersusVariantValidator(IXlApiService xlApiService)
 {
-    private readonly IXlApiService mXlApiService;
-
-    public ConfigurationVersusVariantValidator(IXlApiService xlApiService)
-    {
-        mXlApiService = xlApiService;
-    }
-
     public bool Validate(HardwareConfiguration configuration, IHWVariant hwVariant, out List<string> errorList)
     {
         errorList = [];
         if (hwVariant == null)
-        {
-            errorList.Add($"No variant of {mXlApiService.HwType} is known.");
-        }
+            errorList.Add($"No variant of {xlApiService.HwType} is known.");
 
         foreach (var device in configuration.VectorInterfaceConfigurations)
         {
-            if (mXlApiService.ToHwTypeNum(device.HwName) != mXlApiService.HwType)
-            {
-                errorList.Add($"{device.HwName} is not the connected device {mXlApiService.HwType}.");
-            }
+            if (xlApiService.ToHwTypeNum(device.HwName) != xlApiService.HwType)
+                errorList.Add($"{device.HwName} is not the connected device {xlApiService.HwType}.");
 
             foreach (var port in device.Ports.Where(port => hwVariant?.PortNames.Contains(port.Name) == false))
-            {
                 errorList.Add($"{device.HwName} has no port {port.Name}.");
-            }
         }
 
         return errorList.Count == 0;

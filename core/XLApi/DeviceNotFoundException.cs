@@ -1,9 +1,4 @@
 namespace Vector.HardwareConfigurator.XLApi;
 
 /// <summary>The device that a call is meant for is not connected.</summary>
-public class DeviceNotFoundException : Exception
-{
-    public DeviceNotFoundException(string message) : base(message)
-    {
-    }
-}
+public class DeviceNotFoundException(string message) : Exception(message);

@@ -17,7 +17,7 @@ public interface IXlApiService
 
     int GetHWRevision();
 
-    /// <returns>The connected devices of the type, each with whether it is in V3 mode.</returns>
+    /// <returns>The type's devices, each with whether it is in V3 mode.</returns>
     List<Tuple<XL_DEVICE, bool>> GetAllV3DevicesSameType(XL_HWTYPE hwType);
 
     void SwitchEthernetVersion(bool v3Mode);
@@ -25,7 +25,7 @@ public interface IXlApiService
     /// <summary>Makes the device with this serial number (at this index; -1: any) the current one, if connected.</summary>
     bool SelectDevice(int serialNumber, int devIndex);
 
-    /// <returns>The configuration stored on the device, or null when it holds none.</returns>
+    /// <returns>The device's configuration, or null when it holds none.</returns>
     byte[] ReadConfiguration();
 
     void WriteConfiguration(byte[] configuration);

@@ -1,25 +1,16 @@
 namespace Vector.HardwareConfigurator.XLApi;
 
 /// <summary>The driver calls, made on the devices of a <see cref="DeviceBackendManager"/>.</summary>
-public class PrototypeXlApiService : IXlApiService
+public class PrototypeXlApiService(DeviceBackendManager deviceBackendManager, PluginAPIService pluginApiService) : IXlApiService
 {
-    private readonly DeviceBackendManager mDeviceBackendManager;
-    private readonly PluginAPIService mPluginApiService;
-
-    public PrototypeXlApiService(DeviceBackendManager deviceBackendManager, PluginAPIService pluginApiService)
-    {
-        mDeviceBackendManager = deviceBackendManager;
-        mPluginApiService = pluginApiService;
-    }
-
     public int DevIndex { get; set; }
 
     public XL_HWTYPE HwType { get; set; }
 
-    private Device CurrentDevice => mDeviceBackendManager.Devices.FirstOrDefault(device => device.HwType == HwType.Value && device.HwIndex == DevIndex)
+    private Device CurrentDevice => deviceBackendManager.Devices.FirstOrDefault(device => device.HwType == HwType.Value && device.HwIndex == DevIndex)
         ?? throw new DeviceNotFoundException($"The device {HwType} {DevIndex + 1} is not connected.");
 
-    public XL_HWTYPE ToHwTypeNum(string hwName) => new XL_HWTYPE(mPluginApiService.GetHWType(hwName)?.HWType ?? 0);
+    public XL_HWTYPE ToHwTypeNum(string hwName) => new XL_HWTYPE(pluginApiService.GetHWType(hwName)?.HWType ?? 0);
 
     public string GetDriverVersion() => CurrentDevice.DriverVersion;
 
@@ -29,7 +20,7 @@ public class PrototypeXlApiService : IXlApiService
 
     public int GetHWRevision() => CurrentDevice.HwRevision;
 
-    public List<Tuple<XL_DEVICE, bool>> GetAllV3DevicesSameType(XL_HWTYPE hwType) => mDeviceBackendManager.Devices
+    public List<Tuple<XL_DEVICE, bool>> GetAllV3DevicesSameType(XL_HWTYPE hwType) => deviceBackendManager.Devices
         .Where(device => device.HwType == hwType.Value)
         .Select(device => Tuple.Create(new XL_DEVICE { HwType = hwType, DevIndex = device.HwIndex, SerialNumber = device.SerialNumber }, device.IsV3Mode))
         .ToList();
@@ -38,7 +29,7 @@ public class PrototypeXlApiService : IXlApiService
 
     public bool SelectDevice(int serialNumber, int devIndex)
     {
-        var device = mDeviceBackendManager.Devices.FirstOrDefault(d => d.SerialNumber == serialNumber && (devIndex == -1 || d.HwIndex == devIndex));
+        var device = deviceBackendManager.Devices.FirstOrDefault(d => d.SerialNumber == serialNumber && (devIndex == -1 || d.HwIndex == devIndex));
         if (device == null) return false;
 
         HwType = new XL_HWTYPE(device.HwType);

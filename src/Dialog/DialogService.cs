@@ -4,19 +4,10 @@ using Vector.HardwareConfigurator.ConfigurationInterface.Services;
 
 namespace Vector.HardwareConfigurator.ConfigurationInterface.Dialog;
 
-/// <summary>
-/// Shows messages in message boxes, owned by the window that the function returns, if any.
-/// </summary>
-public class DialogService : IDialogService
+/// <summary>Shows messages in message boxes, owned by the window that the function returns.</summary>
+public class DialogService(Func<Window> owner) : IDialogService
 {
     private const string Caption = "Ethernet Device Configuration";
-
-    private readonly Func<Window> mOwner;
-
-    public DialogService(Func<Window> owner)
-    {
-        mOwner = owner;
-    }
 
     public void ShowPopUp(string message) => Show(message, MessageBoxImage.None);
 
@@ -26,10 +17,10 @@ public class DialogService : IDialogService
 
     private void Show(string message, MessageBoxImage image)
     {
-        var owner = mOwner();
-        if (owner == null)
+        var window = owner();
+        if (window == null)
             MessageBox.Show(message, Caption, MessageBoxButton.OK, image);
         else
-            MessageBox.Show(owner, message, Caption, MessageBoxButton.OK, image);
+            MessageBox.Show(window, message, Caption, MessageBoxButton.OK, image);
     }
 }

@@ -2,9 +2,7 @@ using System.Windows;
 
 namespace Vector.HardwareConfigurator.ConfigurationInterface.Main;
 
-/// <summary>
-/// The main window, showing a <see cref="MainViewModel"/>.
-/// </summary>
+/// <summary>The main window, showing a MainViewModel.</summary>
 public partial class MainWindow : Window
 {
     public MainWindow()

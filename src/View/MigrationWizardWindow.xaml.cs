@@ -2,9 +2,7 @@ using System.Windows;
 
 namespace Vector.HardwareConfigurator.ConfigurationInterface.View;
 
-/// <summary>
-/// The migration wizard's window, showing a MigrationWizardViewModel.
-/// </summary>
+/// <summary>The migration wizard, showing a MigrationWizardViewModel.</summary>
 public partial class MigrationWizardWindow : Window
 {
     public MigrationWizardWindow()

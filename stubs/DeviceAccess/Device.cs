@@ -4,16 +4,9 @@ using System.Xml.Linq;
 namespace DeviceAccess;
 
 /// <summary>A simulated device: its XML file (see README) and the configuration kept beside it.</summary>
-public class Device
+public class Device(string file)
 {
-    private readonly string mFile;
-    private readonly XElement mData;
-
-    public Device(string file)
-    {
-        mFile = file;
-        mData = XElement.Load(file);
-    }
+    private readonly XElement mData = XElement.Load(file);
 
     public int HwType { get; set; }
 
@@ -31,7 +24,7 @@ public class Device
 
     public bool IsV3Mode => (bool?)mData.Attribute("V3Mode") ?? false;
 
-    private string ConfigurationFile => Path.ChangeExtension(mFile, ".config");
+    private string ConfigurationFile => Path.ChangeExtension(file, ".config");
 
     public byte[] ReadConfiguration() => File.Exists(ConfigurationFile) ? File.ReadAllBytes(ConfigurationFile) : null;
 
@@ -40,6 +33,6 @@ public class Device
     public void SwitchEthernetVersion(bool v3Mode)
     {
         mData.SetAttributeValue("V3Mode", v3Mode);
-        mData.Save(mFile);
+        mData.Save(file);
     }
 }

@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace Vector.HardwareConfigurator.Model.AbstractDataModel;
 
 /// <summary>A port of an interface, the segment it belongs to and the application that uses it.</summary>

@@ -3,7 +3,7 @@ using System.Net;
 
 namespace XlDeviceAccess.Vtp;
 
-/// <summary>A gateway reached over IPv4; the address is only recorded.</summary>
+/// <summary>A gateway reached over IPv4.</summary>
 public class Ipv4ConnectionInfo : IGatewayConnectionInfo
 {
     public IPEndPoint EndPoint { get; set; }

@@ -1,7 +1,7 @@
 // Stand-in for the device access layer.
 namespace XlDeviceAccess.Vtp;
 
-/// <summary>A gateway reached over USB; only recorded.</summary>
+/// <summary>A gateway reached over USB.</summary>
 public class UsbConnectionInfo : IGatewayConnectionInfo
 {
     public int HardwareIndex { get; set; }
