@@ -548,12 +548,11 @@ namespace Vector.HardwareConfigurator.ConfigurationInterface
                 tempVectorInterfaceConfiguration.ArticleNumber = xlApiService.GetArticleNumber();
 
                 // A version string that cannot be parsed counts as acceptable; only a parseable
-                // version newer than the application is rejected. That case prints a message but
-                // still goes on to the validation and write below.
+                // version newer than the application is rejected, and nothing is written.
                 var isVersionOK = !System.Version.TryParse(hardwareConfiguration.Version, out var cfgVersion) || cfgVersion <= Serialization.AppVersion;
 
                 if (isVersionOK == false)
-                    Console.WriteLine(Singleton<STRResourceManager>.Instance.GetString(ConfigurationInterface.Properties.Resources.WrongCfgVersion, Serialization.AppVersion.ToString(), cfgVersion.ToString()));
+                    throw new System.Exception(Singleton<STRResourceManager>.Instance.GetString(ConfigurationInterface.Properties.Resources.WrongCfgVersion, Serialization.AppVersion.ToString(), cfgVersion.ToString()));
                 else
                 {
                     if (isVaset == false)
