@@ -389,7 +389,6 @@ namespace Vector.HardwareConfigurator.ConfigurationInterface
         {
             ObservableCollection<Network> networks = new ObservableCollection<Network>();
             ObservableCollection<Uplink> uplinks = new ObservableCollection<Uplink>();
-            Logger logger = null;
 
             // The shared singletons must be assigned before the services and view models that read
             // them are built.
