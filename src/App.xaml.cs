@@ -159,12 +159,8 @@ namespace Vector.HardwareConfigurator.ConfigurationInterface
             }
             else
             {
-                var isInFlashMode = false;
-
-                // The local flag ends up true, so the default GUI path always validates the caller
-                // and hardware name in CreateCompositionRoot.
-                isInFlashMode = true;
-                CreateCompositionRoot(cmdLineParser, isInFlashMode);
+                // The default GUI path always validates the caller and hardware name.
+                CreateCompositionRoot(cmdLineParser, checkArgs: true);
                 mMainWindow.Show();
             }
         }
@@ -230,8 +226,7 @@ namespace Vector.HardwareConfigurator.ConfigurationInterface
                         List<Tuple<string, string, int, List<Tuple<XL_DEVICE, bool>>>> devicesMapping = new List<Tuple<string, string, int, List<Tuple<XL_DEVICE, bool>>>>();
                         // The mapping holds exactly one entry: the file path, the type name, the
                         // configured serial number and the compatible candidates.
-                        var tmp = new Tuple<string, string, int, List<Tuple<XL_DEVICE, bool>>> (cmdLineParser.OpenDeviceByFilePath, tempVectorInterfaceConfiguration.ToString(), sn, compatibleDevices);
-                        devicesMapping.Add(tmp);
+                        devicesMapping.Add(new Tuple<string, string, int, List<Tuple<XL_DEVICE, bool>>> (cmdLineParser.OpenDeviceByFilePath, tempVectorInterfaceConfiguration.ToString(), sn, compatibleDevices));
 
                         var selectDevice = new SelectDevice(devicesMapping, xlApiService, false);
 
@@ -636,7 +631,7 @@ namespace Vector.HardwareConfigurator.ConfigurationInterface
             if (commandLine.HasObjectIdentifier)
             {
                 mXlApiService.DevIndex =  commandLine.HwIndex;
-                mXlApiService.HwType = new XL_HWTYPE((int)pluginApiService.GetHWType(commandLine.HwName).HWType);
+                mXlApiService.HwType = new XL_HWTYPE(pluginApiService.GetHWType(commandLine.HwName).HWType);
             }
             
             return mXlApiService;
